@@ -4,7 +4,7 @@ using System.Data;
 using System.Runtime.InteropServices;
 
 
-using BrileVo.Common.Static.IO;
+using static BrileVo.Common.Static.IO;
 using BrileVo.Common.InfoO;
 using System.Collections.Specialized;
 using BrileVo.Common.Static;

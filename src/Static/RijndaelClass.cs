@@ -64,7 +64,8 @@ namespace BrileVo.Common.Static {
                     {
                         using (StreamReader srDecrypt = new StreamReader(csDecrypt)) 
                         {
-                            DecryptedString = srDecrypt.ReadToEnd();
+                            // Zero padding fills the last block; the padding is not part of the text.
+                            DecryptedString = srDecrypt.ReadToEnd().TrimEnd('\0');
                         }
                     }
                 }

@@ -1,0 +1,9 @@
+using System;
+
+namespace BrileVo.Common
+{
+    /// <summary>Base of the request objects.</summary>
+    public class ReqBaseO
+    {
+    }
+}
