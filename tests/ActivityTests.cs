@@ -19,11 +19,6 @@ public class ActivityTests
         return table.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r[column]) == id);
     }
 
-    static int[] Ids(DataTable table)
-    {
-        return table.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r["ID"])).ToArray();
-    }
-
     [Fact]
     public void UsersWrittenListedAndLoggedIn()
     {
@@ -35,9 +30,9 @@ public class ActivityTests
 
         DataRow row = Row(engine.GetAllUsers(company), agent);
         Assert.Equal(new object[] { "Renamed", "device-1" }, new[] { row["FirstName"], row["DeviceId"] });
-        Assert.Equal(new[] { agent, manager }, Ids(engine.GetAllUsers(company)));
-        Assert.Contains(agent, Ids(engine.GetAllUsers()));
-        Assert.Equal(new[] { manager }, Ids(engine.GetCustomerManagerUsers(company)));
+        Assert.Equal(new[] { agent, manager }, Db.Column(engine.GetAllUsers(company)));
+        Assert.Contains(agent, Db.Column(engine.GetAllUsers()));
+        Assert.Equal(new[] { manager }, Db.Column(engine.GetCustomerManagerUsers(company)));
 
         string userName = (string)row["Username"];
         Assert.Equal(agent, Convert.ToInt32(Db.Single(engine.GetUserLogin(userName, "pw-Renamed"))["ID"]));
@@ -55,8 +50,8 @@ public class ActivityTests
 
         Assert.Equal("12,changed the title", Db.Exec("SELECT CONCAT_WS(',', CustomerID, DescChange) FROM backoffice_changes WHERE UserID = @p0 AND ScreenID = @p1", user, screen));
         DataSet filters = engine.GetBackOfficeChangesFilters();
-        Assert.Contains(user, Ids(filters.Tables["Users"]));
-        Assert.Contains(screen, Ids(filters.Tables["Screens"]));
+        Assert.Contains(user, Db.Column(filters.Tables["Users"]));
+        Assert.Contains(screen, Db.Column(filters.Tables["Screens"]));
     }
 
     [Fact]
@@ -69,8 +64,8 @@ public class ActivityTests
         Db.Call(customer, new DateTime(2026, 10, 20), user);
         Db.Call(customer, new DateTime(2026, 10, 6), user + 1);
 
-        Assert.Equal(new[] { inRange, later }, Ids(engine.GetCallReportsUsers(user, 0, new DateTime(2026, 10, 1), new DateTime(2026, 10, 10), 0)));
-        Assert.Equal(new[] { later }, Ids(engine.GetCallReportsUsers(user, customer, new DateTime(2026, 10, 1), new DateTime(2026, 10, 10), inRange)));
+        Assert.Equal(new[] { inRange, later }, Db.Column(engine.GetCallReportsUsers(user, 0, new DateTime(2026, 10, 1), new DateTime(2026, 10, 10), 0)));
+        Assert.Equal(new[] { later }, Db.Column(engine.GetCallReportsUsers(user, customer, new DateTime(2026, 10, 1), new DateTime(2026, 10, 10), inRange)));
     }
 
     [Fact]
@@ -86,7 +81,7 @@ public class ActivityTests
             tables.Tables.Cast<DataTable>().Select(t => t.TableName));
         Assert.Contains(name, tables.Tables[statuses].Rows.Cast<DataRow>().Select(r => r["Name"]));
         Assert.DoesNotContain(name, tables.Tables["TicketTypes"].Rows.Cast<DataRow>().Select(r => r["Name"]));
-        Assert.Contains(crmUser, Ids(tables.Tables["UsersCRM"]));
+        Assert.Contains(crmUser, Db.Column(tables.Tables["UsersCRM"]));
     }
 
     static int Ticket(int customer, int user, DateTime cancellation, int id = 0)
@@ -104,11 +99,11 @@ public class ActivityTests
         Assert.Equal(closed, Ticket(customer, 2, DateTime.Now.AddDays(-2), closed));
         string today = DateTime.Now.ToString("yyyy-MM-dd");
 
-        Assert.Equal(new[] { open, closed }, Ids(engine.GetCRMTickets(customer, 0, today, today)));
-        Assert.Equal(new[] { closed }, Ids(engine.GetCRMTickets(customer, open, today, today)));
+        Assert.Equal(new[] { open, closed }, Db.Column(engine.GetCRMTickets(customer, 0, today, today)));
+        Assert.Equal(new[] { closed }, Db.Column(engine.GetCRMTickets(customer, open, today, today)));
         Assert.Empty(engine.GetCRMTickets(customer, 0, "2020-01-01", DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd")).Rows);
-        Assert.Equal(new[] { open, closed }, Ids(engine.GetNewCRMTickets(today, today, company)));
-        Assert.Equal(new[] { open }, Ids(engine.GetOpenedCancellationTicket(customer)));
+        Assert.Equal(new[] { open, closed }, Db.Column(engine.GetNewCRMTickets(today, today, company)));
+        Assert.Equal(new[] { open }, Db.Column(engine.GetOpenedCancellationTicket(customer)));
     }
 
     [Fact]
@@ -142,9 +137,9 @@ public class ActivityTests
         int leader = NewUser(company, "Leader", teamLeader: true);
         int agent = NewUser(company, "Agent");
         DataSet users = engine.GetTeamLeaderUsers();
-        Assert.Contains(agent, Ids(users.Tables["Agents"]));
-        Assert.Contains(leader, Ids(users.Tables["TeamLeaders"]));
-        Assert.DoesNotContain(leader, Ids(users.Tables["Agents"]));
+        Assert.Contains(agent, Db.Column(users.Tables["Agents"]));
+        Assert.Contains(leader, Db.Column(users.Tables["TeamLeaders"]));
+        Assert.DoesNotContain(leader, Db.Column(users.Tables["Agents"]));
 
         Func<int, float, int> evaluate = (month, listen1) => engine.SetTeamLeaderStatistic(leader, agent, 2026, month,
             listen1, "ok", 2, "", 3, "", 4, "", 5, "", 6, "", 80, 90, 70, 60, 50, 40, 30, "good", leader);
@@ -153,9 +148,9 @@ public class ActivityTests
         int may = evaluate(5, 1);
 
         DataTable fromMarch = engine.GetTeamLeaderStatistic(new DateTime(2026, 3, 20), new DateTime(2026, 4, 30), 0, leader);
-        Assert.Equal(new[] { march }, Ids(fromMarch));
+        Assert.Equal(new[] { march }, Db.Column(fromMarch));
         Assert.Equal("9", Db.Single(fromMarch)["Listen1"]);
-        Assert.Equal(new[] { march, may }, Ids(engine.GetTeamLeaderStatistic(new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), agent, 0)));
+        Assert.Equal(new[] { march, may }, Db.Column(engine.GetTeamLeaderStatistic(new DateTime(2026, 1, 1), new DateTime(2026, 12, 31), agent, 0)));
     }
 
     [Fact]
@@ -169,11 +164,11 @@ public class ActivityTests
 
         DataRow row = Row(engine.GetManageSubscribernum(), second);
         Assert.Equal(new object[] { "033333333", "Subscriber" }, new[] { row["SubscriberNum"], row["CustomerTitle"] });
-        Assert.Contains(first, Ids(engine.GetManageSubscribernumNew()));
+        Assert.Contains(first, Db.Column(engine.GetManageSubscribernumNew()));
 
         engine.SetManageSubscribernumNew(first + "," + second, 4);
-        Assert.DoesNotContain(first, Ids(engine.GetManageSubscribernumNew()));
-        Assert.DoesNotContain(second, Ids(engine.GetManageSubscribernumNew()));
+        Assert.DoesNotContain(first, Db.Column(engine.GetManageSubscribernumNew()));
+        Assert.DoesNotContain(second, Db.Column(engine.GetManageSubscribernumNew()));
         Assert.Equal("4", Row(engine.GetManageSubscribernum(), first)["HandledUserID"]);
     }
 

@@ -10,11 +10,6 @@ public class DashboardTests
 {
     static BrileVoEngine engine = Db.Engine;
 
-    static int[] Column(DataTable table, string name)
-    {
-        return table.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[name])).ToArray();
-    }
-
     [Fact]
     public void LoginWithVerificationCodeAndCompanyDetails()
     {
@@ -51,18 +46,18 @@ public class DashboardTests
         Db.Call(customer, new DateTime(2026, 4, 30, 9, 0, 0));
 
         DataSet ds = engine.GetCallsDescriptionByCustomerIDForDashBoard(customer, new DateTime(2026, 5, 1), end);
-        Assert.Equal(new[] { old, month, week, day }, Column(ds.Tables["CallsDescriptionData"], "ID"));
+        Assert.Equal(new[] { old, month, week, day }, Db.Column(ds.Tables["CallsDescriptionData"], "ID"));
         Assert.Equal(new[] { 4, 1, 2, 3 }, new[] { "CountersAllData", "CountersDayData", "CountersWeekData", "CountersMonthData" }
-            .Select(t => Column(ds.Tables[t], "CountCalls")[0]));
-        Assert.Equal(new[] { 2, 15, 20 }, Column(ds.Tables["CountersMonthByDayData"], "CallDay"));
-        Assert.Equal(new[] { 6, 11 }, Column(ds.Tables["Counters6MontshData"], "CallMonth"));
-        Assert.Equal(new[] { 1, 3 }, Column(ds.Tables["Counters6MontshData"], "CountCalls"));
+            .Select(t => Db.Column(ds.Tables[t], "CountCalls")[0]));
+        Assert.Equal(new[] { 2, 15, 20 }, Db.Column(ds.Tables["CountersMonthByDayData"], "CallDay"));
+        Assert.Equal(new[] { 6, 11 }, Db.Column(ds.Tables["Counters6MontshData"], "CallMonth"));
+        Assert.Equal(new[] { 1, 3 }, Db.Column(ds.Tables["Counters6MontshData"], "CountCalls"));
 
-        Assert.Equal(new[] { week, day }, Column(engine.GetCallsDashBoardSmall(customer, new DateTime(2026, 5, 1), end, month), "ID"));
+        Assert.Equal(new[] { week, day }, Db.Column(engine.GetCallsDashBoardSmall(customer, new DateTime(2026, 5, 1), end, month), "ID"));
         DataSet counters = engine.GetCountersDashBoard(customer, new DateTime(2026, 11, 10), end);
-        Assert.Equal(2, Column(counters.Tables["CountersAllData"], "CountCalls")[0]);
+        Assert.Equal(2, Db.Column(counters.Tables["CountersAllData"], "CountCalls")[0]);
         Assert.Equal("Calls", Db.Single(counters.Tables["CustomerTitle"])["Title"]);
-        Assert.Equal(new[] { 1, 3 }, Column(engine.GetCountCallsLastMonth(customer, end, end), "CountCalls"));
+        Assert.Equal(new[] { 1, 3 }, Db.Column(engine.GetCountCallsLastMonth(customer, end, end), "CountCalls"));
 
         Assert.Null(engine.GetCallsDescriptionByCustomerIDForDashBoard(0, end, end));
         Assert.Null(engine.GetCallsDashBoardSmall(0, end, end, 0));
@@ -80,14 +75,14 @@ public class DashboardTests
         int here = Db.Id("INSERT INTO contacts (CustomerID, Name) VALUES (@p0, 'Avi')", customer);
 
         DataSet reasons = engine.GetNotAvailabityReasonsIimes();
-        Assert.Contains(reason, Column(reasons.Tables["NotAvailabityReasons"], "ID"));
-        Assert.Contains(interval, Column(reasons.Tables["NotAvailabityTimeIntervals"], "ID"));
+        Assert.Contains(reason, Db.Column(reasons.Tables["NotAvailabityReasons"], "ID"));
+        Assert.Contains(interval, Db.Column(reasons.Tables["NotAvailabityTimeIntervals"], "ID"));
 
         DataTable contacts = engine.SetContactAvailabilityFromDashBoard(customer, away, reason, interval, false);
         DataRow row = contacts.Rows.Cast<DataRow>().Single(r => Convert.ToInt32(r["ID"]) == away);
         Assert.Equal(new object[] { "False", reason.ToString(), interval.ToString() }, new[] { row["IsAvailable"], row["ReasonID"], row["TimeIntervalID"] });
-        Assert.Equal(new[] { away, here }, Column(engine.GetAllContactsForDashBoard(customer, false), "ID"));
-        Assert.Equal(new[] { here }, Column(engine.GetAllContactsForDashBoard(customer, true), "ID"));
+        Assert.Equal(new[] { away, here }, Db.Column(engine.GetAllContactsForDashBoard(customer, false), "ID"));
+        Assert.Equal(new[] { here }, Db.Column(engine.GetAllContactsForDashBoard(customer, true), "ID"));
     }
 
     [Fact]
@@ -132,13 +127,13 @@ public class DashboardTests
 
         DataSet saved = engine.SetBinaArticle(0, customer, "Summer", "Open till 8", "summer", true, 1, prices + "," + hours);
         int article = Convert.ToInt32(Db.Single(saved.Tables["ArticleID"])[0]);
-        Assert.Equal(new[] { prices, hours }, Column(saved.Tables["BinaTopicsArticles"], "TopicID"));
+        Assert.Equal(new[] { prices, hours }, Db.Column(saved.Tables["BinaTopicsArticles"], "TopicID"));
         engine.SetBinaArticle(article, customer, "Summer", "Open till 9", "summer", true, 1, hours.ToString());
 
         DataSet all = engine.GetBinaTopicsArticles(customer);
         Assert.Equal(new[] { "Prices", "Opening hours" }, all.Tables["BinaTopics"].Rows.Cast<DataRow>().Select(r => r["TopicName"]));
         Assert.Equal("Open till 9", Db.Single(all.Tables["BinaArticles"])["ArticleText"]);
-        Assert.Equal(new[] { hours }, Column(all.Tables["BinaTopicsArticles"], "TopicID"));
+        Assert.Equal(new[] { hours }, Db.Column(all.Tables["BinaTopicsArticles"], "TopicID"));
         Assert.Equal("Bina", Db.Single(all.Tables["CustomerTitle"])["Title"]);
 
         engine.SetBinaCounts(article, "View");

@@ -34,6 +34,11 @@ static class Db
         return Assert.Single(table.Rows.Cast<DataRow>());
     }
 
+    public static int[] Column(DataTable table, string name = "ID")
+    {
+        return table.Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[name])).ToArray();
+    }
+
     public static int Company()
     {
         return Id("INSERT INTO companies (Name) VALUES ('Company')");

@@ -103,7 +103,7 @@ public class SystemTests
 
         Assert.Equal("1", engine.GetSubnumberIsactiveByCustomer("0501111111", customer));
         Assert.Equal("0", engine.GetSubnumberIsactiveByCustomer("0502222222", customer));
-        Assert.Contains(engine.GetManageSubscribernumInprocess().Rows.Cast<DataRow>(), r => Convert.ToInt32(r["ID"]) == inProcess);
+        Assert.Contains(inProcess, Db.Column(engine.GetManageSubscribernumInprocess()));
 
         Assert.False(engine.GetIsReternFictive(customer));
         engine.SetIsReternFictive(customer, true);
