@@ -53,8 +53,8 @@ namespace BrileVo.Common
         {
             try
             {
-                DirectoryEntry account = new DirectoryEntry("LDAP://<GUID=" + userGUID.ToString() + ">");
-                return Convert.ToString(account.Properties[sPropName].Value);
+                using (DirectoryEntry account = new DirectoryEntry("LDAP://<GUID=" + userGUID.ToString() + ">"))
+                    return Convert.ToString(account.Properties[sPropName].Value);
             }
             catch (Exception ex)
             {

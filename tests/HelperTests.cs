@@ -13,9 +13,12 @@ public class HelperTests
         Assert.Equal(0, IO.Input.Num("12a"));
         Assert.Equal(42, IO.Input.Num(" 42"));
         Assert.True(IO.Input.Bool(true));
-        Assert.False(IO.Input.Bool("1"));
+        Assert.True(IO.Input.Bool("1"));
         Assert.Equal(2.35f, IO.Input.Num("2.346", 2));
         Assert.Equal(new DateTime(2026, 12, 13, 10, 0, 0), IO.Input.DateT("13/12/2026 10:00"));
+        // A date value read on a thread whose culture puts the month first
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+        Assert.Equal(new DateTime(2026, 5, 12, 9, 30, 0), IO.Input.DateT(new DateTime(2026, 5, 12, 9, 30, 0)));
         Assert.True(IO.Valid.Num("0123"));
         Assert.False(IO.Valid.Num("12.5"));
     }
@@ -25,7 +28,7 @@ public class HelperTests
     {
         Assert.Equal("&lt;b&gt;&quot;a&#39;<br/>", IO.Output.Html("<b>\"a'\n"));
         Assert.Equal("<b>&quot;</b>", IO.Output.Html("<b>\"</b>", true));
-        Assert.Equal("a\\\\b\\n\\\"c\\'&gt;", IO.Output.Js("a\\b\r\n\"c'>"));
+        Assert.Equal("a\\\\b\\n\\\"c\\'\\x3e\\nd\\re", IO.Output.Js("a\\b\r\n\"c'>\nd\re"));
     }
 
     [Fact]

@@ -43,7 +43,7 @@ namespace BrileVo.Common.Static
 
                 String s = o.ToString().ToLower();
 
-                o = s == "true" ? "1" : "0";
+                o = s == "true" ? "1" : s;
 
                 return Num(o) != 0;
             }
@@ -56,7 +56,8 @@ namespace BrileVo.Common.Static
                 if (o == null)
                     return DateTime.Now;
 
-                String s = o.ToString();
+                // Written in the culture that parses it below, whatever the thread's culture is now.
+                String s = Convert.ToString(o, new CultureInfo("he-IL"));
                 DateTime d = new DateTime();
 
                 System.Threading.Thread.CurrentThread.CurrentUICulture = new CultureInfo("he-IL", true);
@@ -105,12 +106,12 @@ namespace BrileVo.Common.Static
             public static String Html(String s, bool canContainHtml)
             {
                 if (!canContainHtml)
-                    s = s.Replace("<", "&lt;").Replace(">", "&gt;").Replace("\n", "<br/>");
+                    s = s.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("\n", "<br/>");
                 return s.Replace("\"", "&quot;").Replace("'", "&#39;");
             }
             public static String Js(String s)
             {
-                return s.Replace("\\", "\\\\").Replace("\r\n", "\\n").Replace("\t", "\\t").Replace("\"", "\\\"").Replace("'", "\\'").Replace(">", "&gt;");
+                return s.Replace("\\", "\\\\").Replace("\r\n", "\\n").Replace("\n", "\\n").Replace("\r", "\\r").Replace("\t", "\\t").Replace("\"", "\\\"").Replace("'", "\\'").Replace(">", "\\x3e");
             }
             public static int Num(Object o)
             {
